@@ -117,6 +117,15 @@ namespace DordaTia.CodeAssistant.ViewModels
             // before the news arrive and any failure is handled inside the method, not by the
             // caller.
             GetAllContentsModels();
+            GetAllProductsModels();
+        }
+
+        /// <summary>
+        /// 新闻详情页（Notification）用：只载入这一条新闻
+        /// </summary>
+        public HomePageViewModel(int id)
+        {
+            GetSingleNewsModels(id);
         }
         #region [ 公共方法 ]
         public List<string> ImageList { get; set; }
@@ -187,8 +196,6 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 GlobalHandler.SetLoadMask(true);
-                // Only news is loaded here; HomeProductsItems stays empty unless
-                // GetAllProductsModels or GetAllContentsModelsOffline runs.
                 var result1 = await hpService.GetAllNewsAsync();
                 if (result1.Status)
                 {

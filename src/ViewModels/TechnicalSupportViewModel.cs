@@ -535,6 +535,20 @@ namespace DordaTia.CodeAssistant.ViewModels
             }
         }
 
+        /// <summary>
+        /// 记录打开过的解答：Customer.ini [QueryRecord] TagPage，Id 以 ',' 连接，供浏览记录查询
+        /// </summary>
+        private void AddQueryRecord(int id)
+        {
+            List<string> idList = iniFiles.UserIniReadValue("QueryRecord", "TagPage")
+                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+            if (!idList.Contains(id.ToString()))
+            {
+                idList.Add(id.ToString());
+                iniFiles.UserIniWriteValue("QueryRecord", "TagPage", string.Join(",", idList));
+            }
+        }
+
         private async void UpdateRequestCount(int id)
         {
             try
@@ -616,6 +630,7 @@ namespace DordaTia.CodeAssistant.ViewModels
             SecondIndex = -1;
             SerialNum = TechnicalSectionModels[index].Id.ToString();
             UpdateRequestCount(TechnicalSectionModels[index].Id);
+            AddQueryRecord(TechnicalSectionModels[index].Id);
             PageIndex = 2;
         }
 
@@ -629,7 +644,11 @@ namespace DordaTia.CodeAssistant.ViewModels
         }
         private void SelectRefreshFunction(object obj)
         {
-
+            // The same address would not navigate again, so the page goes blank first and then
+            // back to the open answer.
+            Uri source = WebSource;
+            WebSource = new Uri("about:blank");
+            WebSource = source;
         }
         
         /// <summary>
@@ -653,6 +672,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 WebSource = new Uri("http://techs.example/Techs/Show?id=" + HotTechnicalModels[index].Id.ToString());
             });
             SecondIndex = -1;
+            AddQueryRecord(HotTechnicalModels[index].Id);
             PageIndex = 2;
         }
 
@@ -672,9 +692,11 @@ namespace DordaTia.CodeAssistant.ViewModels
             PageIndex = 2;
             SelectType = "最近解答";
             SelectSection = NewTechnicalModels[index].Title;
+            WebSource = new Uri("http://techs.example/Techs/Show?id=" + NewTechnicalModels[index].Id.ToString());
             SecondIndex = -1;
             SerialNum = NewTechnicalModels[index].Id.ToString();
             UpdateRequestCount(NewTechnicalModels[index].Id);
+            AddQueryRecord(NewTechnicalModels[index].Id);
         }
         public CommandBase BackTypeCommand
         {

@@ -20,6 +20,11 @@ namespace DordaTia.CodeAssistant.Views
             this.DataContext = new GuideSelectViewModel();
         }
 
+        private void Series_DropDownClosed(object sender, EventArgs e)
+        {
+            ((GuideSelectViewModel)DataContext).SeriesSelectCommand.Execute(null);
+        }
+
         private void Button_Click(object sender, RoutedEventArgs e)
         {
             try

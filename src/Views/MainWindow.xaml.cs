@@ -18,6 +18,14 @@ namespace DordaTia.CodeAssistant.Views
 
             var mainViewModel = new ViewModels.MainViewModel();
             this.DataContext = mainViewModel;
+            // 安装更新或拒绝强制更新后 IsClose 为 true：关闭窗口
+            mainViewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "IsClose" && mainViewModel.IsClose)
+                {
+                    Dispatcher.Invoke(Close);
+                }
+            };
 
             // Registered here so other views can clear the navigation; calls made before this
             // window exists hit no handler.

@@ -19,6 +19,11 @@ namespace DordaTia.CodeAssistant.Views
 
         }
 
+        private void PopText_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            ((ViewModels.TechnicalSupportViewModel)DataContext).TextChangedCommand.Execute(null);
+        }
+
         private void WebBrowser_Navigated(object sender, System.Windows.Navigation.NavigationEventArgs e)
         {
         }
