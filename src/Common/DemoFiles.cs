@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -21,8 +22,8 @@ namespace DordaTia.CodeAssistant.Common
             }
             var directories = Directory.GetDirectories(folder);
             var files = Directory.GetFiles(folder);
-            System.Array.Sort(directories);
-            System.Array.Sort(files);
+            Array.Sort(directories);
+            Array.Sort(files);
             foreach (string directory in directories)
             {
                 nodes.Add(new TreeNodes { Name = Path.GetFileName(directory), Path = directory, ChildNodes = GetNodes(directory) });

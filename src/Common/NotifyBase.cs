@@ -6,7 +6,7 @@ namespace DordaTia.CodeAssistant.Common
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public void DoNotify(string propName = "")
+        public void DoNotify(string propName)
         {
             this.PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propName));
         }
