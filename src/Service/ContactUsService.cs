@@ -1,7 +1,6 @@
 using DordaTia.CodeAssistant.Shared;
 using DordaTia.CodeAssistant.Shared.Models.ContactUs;
 using RestSharp;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 

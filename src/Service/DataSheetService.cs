@@ -2,7 +2,6 @@ using DordaTia.CodeAssistant.Shared;
 using DordaTia.CodeAssistant.Shared.Models.DataSheet;
 using RestSharp;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace DordaTia.CodeAssistant.Service

@@ -1,8 +1,6 @@
 using DordaTia.CodeAssistant.Shared;
 using DordaTia.CodeAssistant.Shared.Models.FeedBack;
 using RestSharp;
-using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace DordaTia.CodeAssistant.Service
