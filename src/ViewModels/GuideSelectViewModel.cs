@@ -331,6 +331,7 @@ namespace DordaTia.CodeAssistant.ViewModels
             // whole series rather than narrowing the last result.
             if (string.IsNullOrEmpty(SearchText))
             {
+                ReFreshDataSheet();
                 return;
             }
 
@@ -470,12 +471,13 @@ namespace DordaTia.CodeAssistant.ViewModels
 
         public CommandBase ClearSearchCommand { get; set; }
 
-        private void ClearSearchFunction(object obj)
+        private async void ClearSearchFunction(object obj)
         {
             SearchText = "";
             SelectSeries = SeriesList[0];
 
-            GetAllTypeModelsOffline();
+            await GetAllTypeModelsOffline();
+            ReFreshDataSheet();
         }
 
         public CommandBase DataSheetCommand { get; set; }
