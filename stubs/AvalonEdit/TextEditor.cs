@@ -67,6 +67,10 @@ namespace ICSharpCode.AvalonEdit.Editing
             HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
             VerticalScrollBarVisibility = ScrollBarVisibility.Auto;
             FontFamily = new System.Windows.Media.FontFamily("Consolas, Courier New");
+            // Null set explicitly, so a right click opens the editor's menu rather than the TextBox's own
+            ContextMenu = null;
+            // The search panel keeps focus, so its match must stay drawn
+            IsInactiveSelectionHighlightEnabled = true;
         }
     }
 }
