@@ -94,9 +94,23 @@ namespace DordaTia.CodeAssistant.ViewModels
         public CommandBase OpenIdeCommand { get; set; }
         private void OpenIdeFunction(object obj)
         {
-            if (SelectFile != null)
+            try
             {
-                IDEHelper.RunIDE(IDEHelper.GetLocalIDE(), DemoFolder);
+                if (SelectFile != null)
+                {
+                    IDEHelper.RunIDE(IDEHelper.GetLocalIDE(), DemoFolder);
+                }
+            }
+            catch (Exception)
+            {
+                if (App.ObjZhSc)
+                {
+                    System.Windows.Forms.MessageBox.Show("未能正常执行此程序！");
+                }
+                else
+                {
+                    System.Windows.Forms.MessageBox.Show("Failed to execute this program!");
+                }
             }
         }
     }
