@@ -57,7 +57,6 @@ app.MapGet("Techs/GetTechsType", (int type) =>
 {
     lock (gate) return Ok(Numbered(data.TechItems.Where(t => t.TypeId == type).OrderBy(t => t.Id)));
 });
-app.MapGet("Techs/GetTechsItems", (int id) => { lock (gate) return Ok(Numbered(data.TechItems.Where(t => t.Id == id))); });
 app.MapGet("Techs/GetSearchItems", (string keyword) =>
 {
     lock (gate)
