@@ -71,9 +71,8 @@ namespace DordaTia.CodeAssistant.Service
         {
             var request = new BaseRequest();
             request.Method = RestSharp.Method.GET;
-            // The keyword is concatenated without URL encoding, so '&', '#', '?' or spaces change
-            // the query the server sees; a null keyword yields an empty value.
-            request.Route = serviceName + "/GetSearchItems?keyword=" + keyword;
+            // The keyword is URL-encoded, so '&', '#', '?' or spaces reach the server as typed.
+            request.Route = serviceName + "/GetSearchItems?keyword=" + System.Uri.EscapeDataString(keyword);
 
             return await client.ExecuteAsync<List<TechItemDto>>(request);
         }
@@ -119,8 +118,8 @@ namespace DordaTia.CodeAssistant.Service
         {
             var request = new BaseRequest();
             request.Method = RestSharp.Method.GET;
-            // Like GetSearchAsync, the keyword is not escaped before being appended to the route.
-            request.Route = "api/" + serviceName + "/GetSearchId?keyword=" + keyword;
+            // Like GetSearchAsync, the keyword is escaped before being appended to the route.
+            request.Route = "api/" + serviceName + "/GetSearchId?keyword=" + System.Uri.EscapeDataString(keyword);
 
             return await client.ExecuteAsync<List<TechItemDto>>(request);
         }

@@ -40,7 +40,7 @@ namespace DordaTia.CodeAssistant.Service
             var request = new BaseRequest
             {
                 Method = Method.GET,
-                Route = $"api/{serviceName}/GetToolSheet?name={name}"
+                Route = $"api/{serviceName}/GetToolSheet?name={System.Uri.EscapeDataString(name)}"
             };
             return await this.client.ExecuteAsync<ToolSheetItemDto>(request);
         }
@@ -52,7 +52,7 @@ namespace DordaTia.CodeAssistant.Service
             var request = new BaseRequest
             {
                 Method = Method.GET,
-                Route = $"api/{serviceName}/GetTypeToolSheet?type={type}"
+                Route = $"api/{serviceName}/GetTypeToolSheet?type={System.Uri.EscapeDataString(type)}"
             };
             return await this.client.ExecuteAsync<List<ToolSheetItemDto>>(request);
         }
