@@ -9,7 +9,7 @@ namespace DordaTia.CodeAssistant.Extensions
         {
             var sorted = collection.OrderByDescending(x => x).ToList();
             for (int i = 0; i < sorted.Count(); i++)
-                collection.Move(collection.IndexOf(sorted[i]), i);
+                collection.Move(collection.ToList().IndexOf(sorted[i], i), i);
         }
     }
 }

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using DordaTia.CodeAssistant.Common;
+using DordaTia.CodeAssistant.Extensions;
 using Xunit;
 
 namespace DordaTia.CodeAssistant.Tests
@@ -33,6 +35,16 @@ namespace DordaTia.CodeAssistant.Tests
             Assert.Empty(timer.ChildNodes[0].ChildNodes);
             Assert.Contains("// 定时器中断", DemoFiles.ReadText(timer.ChildNodes[0].Path));
             Assert.Empty(DemoFiles.GetNodes(Path.Combine(folder, "Nothing")));
+        }
+
+        [Fact]
+        public void SortPutsEqualItemsTogetherInDescendingOrder()
+        {
+            var items = new ObservableCollection<int> { 0, 0, 1, 1 };
+
+            items.Sort();
+
+            Assert.Equal(new[] { 1, 1, 0, 0 }, items);
         }
     }
 }
