@@ -208,15 +208,16 @@ namespace DordaTia.CodeAssistant.ViewModels
                 WebClient wc = new WebClient();
                 wc.DownloadFileCompleted += (t, s) =>
                 {
-                    // Runs when the download finishes and launches the program from the Tools
-                    // folder using the current SelectTool.
-                    RunExe(AppDomain.CurrentDomain.BaseDirectory + "Tools\\" + SelectTool.Program, SelectTool.Window);
+                    // Runs when the download finishes and, unless it failed or was cancelled,
+                    // launches the program from the Tools folder using the current SelectTool.
+                    if (s.Error == null && !s.Cancelled)
+                        RunExe(AppDomain.CurrentDomain.BaseDirectory + "Tools\\" + SelectTool.Program, SelectTool.Window);
                 };
                 wc.DownloadFileAsync(new Uri(downFileUrl), savePath);
             }
             catch (WebException ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
     }
