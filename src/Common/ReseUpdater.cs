@@ -15,8 +15,8 @@ namespace DordaTia.CodeAssistant.Common
         {
             try
             {
-                WebClient webClient = new WebClient();
-                Stream myStream = webClient.OpenRead(updateUrl);
+                using WebClient webClient = new WebClient();
+                using Stream myStream = webClient.OpenRead(updateUrl);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(myStream);
@@ -41,8 +41,8 @@ namespace DordaTia.CodeAssistant.Common
         {
             try
             {
-                WebClient webClient = new WebClient();
-                Stream myStream = webClient.OpenRead(updateUrl);
+                using WebClient webClient = new WebClient();
+                using Stream myStream = webClient.OpenRead(updateUrl);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(myStream);
@@ -67,8 +67,8 @@ namespace DordaTia.CodeAssistant.Common
         {
             try
             {
-                WebClient webClient = new WebClient();
-                Stream myStream = webClient.OpenRead(updateUrl);
+                using WebClient webClient = new WebClient();
+                using Stream myStream = webClient.OpenRead(updateUrl);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(myStream);
@@ -93,8 +93,8 @@ namespace DordaTia.CodeAssistant.Common
         {
             try
             {
-                WebClient webClient = new WebClient();
-                Stream myStream = webClient.OpenRead(updateUrl);
+                using WebClient webClient = new WebClient();
+                using Stream myStream = webClient.OpenRead(updateUrl);
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(myStream);
@@ -146,7 +146,7 @@ namespace DordaTia.CodeAssistant.Common
                             string p = filePath + "\\" + fileName;
                             if (File.Exists(p))//判断文件是否下载
                             {
-                                string updatepath = p.Replace("zip", "exe");
+                                string updatepath = Path.ChangeExtension(p, "exe");
                                 if (File.Exists(updatepath))
                                 {
                                     File.Delete(updatepath);
@@ -185,7 +185,7 @@ namespace DordaTia.CodeAssistant.Common
                     }
                 }
             }
-            catch (WebException e)
+            catch (Exception e)
             {
                 if (App.ObjZhSc)
                 {

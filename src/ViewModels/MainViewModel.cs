@@ -309,7 +309,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 result = MessageBox.Show("There is a new version, please download the update!", "Message:", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                             }
                             Process.Start(new ProcessStartInfo(ReseUpdater.GetPopUpLink(updateUri)));
-                            IsClose = false;
+                            IsClose = true;
                         }
                         else
                         {
@@ -587,7 +587,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 }
                                 else
                                 {
-                                    if (string.IsNullOrEmpty(d.Result.DownLoadUri))
+                                    if (string.IsNullOrEmpty(d.Result.DownLoadUriEn))
                                     {
                                         ZMessageBox.Show("Message:", "There is a new version :" + d.Result.LatestVersion + ", Please contact FAE for updates!");
                                         result = false;
@@ -641,10 +641,17 @@ namespace DordaTia.CodeAssistant.ViewModels
 
                     }
                 }
+                else if (IsManual)
+                {
+                    UMessageBox.Show(App.ObjZhSc ? "提示：" : "Message:", d.Message);
+                }
             }
             catch (Exception EE)
             {
-
+                if (IsManual)
+                {
+                    UMessageBox.Show(App.ObjZhSc ? "提示：" : "Message:", EE.Message);
+                }
             }
         }
 
@@ -705,7 +712,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                                         //实现目录文件夹删除
                                         Directory.Delete(extractPath, true);
                                     }
-                                    string exePath = newFileName.Replace("zip", "exe");
+                                    string exePath = Path.ChangeExtension(newFileName, "exe");
                                     if (File.Exists(exePath))
                                     {
                                         File.Delete(exePath);
@@ -782,18 +789,23 @@ namespace DordaTia.CodeAssistant.ViewModels
                     foreach(var i in d.Result)
                     {
                         TotalCounts += i.Count;
-                        if(i.Date == DateTime.Now.ToString("yyyy/MM"))
+                        if(i.Date == DateTime.Now.ToString("yyyy/MM", System.Globalization.CultureInfo.InvariantCulture))
                         {
                             MonthCounts = i.Count;
                         }
                     }
+                }
+                else
+                {
+                    MessageBox.Show(d.Message, "提示信息：");
+                    return;
                 }
 
                 MessageBox.Show("累计访问次数："+ TotalCounts.ToString() + "，本月访问次数："+ MonthCounts.ToString(), "提示信息：");
             }
             catch (Exception EE)
             {
-
+                MessageBox.Show(EE.Message, "提示信息：");
             }
         }
 
@@ -845,7 +857,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                             string newFileName = filePath + "\\" + fileName;
                             if (File.Exists(newFileName))
                             {
-                                string exePath = newFileName.Replace("zip", "exe");
+                                string exePath = Path.ChangeExtension(newFileName, "exe");
                                 if (File.Exists(exePath))
                                 {
                                     File.Delete(exePath);
@@ -892,7 +904,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 }
 
             }
-            catch (WebException e2)
+            catch (Exception e2)
             {
                 if (App.ObjZhSc)
                 {

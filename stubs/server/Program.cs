@@ -31,7 +31,7 @@ app.MapPost("api/RequestCount/UpdateRequestCount", () =>
 {
     lock (gate)
     {
-        var month = DateTime.Now.ToString("yyyy/MM");
+        var month = DateTime.Now.ToString("yyyy/MM", System.Globalization.CultureInfo.InvariantCulture);
         var row = data.RequestCounts.FirstOrDefault(r => r.Date == month);
         if (row == null)
             data.RequestCounts.Add(row = new RequestCount { Date = month });

@@ -17,7 +17,7 @@ namespace DordaTia.CodeAssistant.Tests
         public async Task VisitCountOfThisMonthGoesUpByOne()
         {
             var service = new RequestCountService(new HttpRestClient(), "RequestCount");
-            string month = DateTime.Now.ToString("yyyy/MM");
+            string month = DateTime.Now.ToString("yyyy/MM", System.Globalization.CultureInfo.InvariantCulture);
 
             int before = (await service.GetAllRequestCountAsync()).Result.Where(c => c.Date == month).Sum(c => c.Count);
             var update = await service.UpdateRequestCountAsync();
