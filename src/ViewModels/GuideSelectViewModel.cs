@@ -116,8 +116,8 @@ namespace DordaTia.CodeAssistant.ViewModels
             SelectSeries = SeriesList[0];
 
             // Not awaited, so the datasheet request below starts while local data is still
-            // loading; links are then only bound to chips already in the list.
-            GetAllTypeModelsOffline();
+            // loading; the links are bound again once the list has loaded.
+            GetAllTypeModelsOffline().ContinueWith(t => ReFreshDataSheet(), TaskScheduler.FromCurrentSynchronizationContext());
 
             //获取最新的DataSheet
             GetAllDataSheet();
@@ -335,10 +335,10 @@ namespace DordaTia.CodeAssistant.ViewModels
                 return;
             }
 
-            // Keys are trimmed, upper-cased and split on '+'; each key drops rows in turn, so
-            // "IO+ROM" keeps only rows that match both. An empty key, for example from "IO+", is
-            // contained in every string and removes nothing.
-            var keyList = SearchText.Trim().ToUpper().Split('+');
+            // Keys lose their spaces, as the columns do below, are upper-cased and split on '+';
+            // each key drops rows in turn, so "IO+ROM" keeps only rows that match both. An empty
+            // key, for example from "IO+", is contained in every string and removes nothing.
+            var keyList = SearchText.Replace(" ", "").ToUpper().Split('+');
 
             for (int a = 0; a < keyList.Length; a++)
             {
@@ -347,7 +347,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 for (int i = 0; i < GuideSelectItems.Count; i++)
                 {
                     //判断表头搜索
-                    if (keyList[a] == "FPPA" || keyList[a] == "ADC" || keyList[a] == "IO" || keyList[a] == "ROM" || keyList[a] == "RAM" || keyList[a] == "LCD" || keyList[a] == "PWM" || keyList[a] == "EEPROM" || keyList[a] == "型号" || keyList[a] == "特殊功能" || keyList[a] == "封装外型" || keyList[a] == "Product" || keyList[a] == "Special")
+                    if (keyList[a] == "FPPA" || keyList[a] == "ADC" || keyList[a] == "IO" || keyList[a] == "ROM" || keyList[a] == "RAM" || keyList[a] == "LCD" || keyList[a] == "PWM" || keyList[a] == "EEPROM" || keyList[a] == "型号" || keyList[a] == "特殊功能" || keyList[a] == "封装外型" || keyList[a] == "PRODUCT" || keyList[a] == "SPECIAL")
                     {
                         // A column-name key keeps only rows whose column holds something other
                         // than "--", the placeholder for a missing feature.
@@ -423,7 +423,8 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 i--;
                                 continue;
 
-                            case "Chip":
+                            case "型号":
+                            case "PRODUCT":
                                 if (GuideSelectItems[i].ChipName != "--")
                                 {
                                     continue;
@@ -431,7 +432,8 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 GuideSelectItems.Remove(GuideSelectItems[i]);
                                 i--;
                                 continue;
-                            case "Special":
+                            case "特殊功能":
+                            case "SPECIAL":
                                 if (GuideSelectItems[i].Special != "--")
                                 {
                                     continue;
