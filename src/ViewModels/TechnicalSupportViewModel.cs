@@ -872,7 +872,7 @@ namespace DordaTia.CodeAssistant.ViewModels
             get;
             set;
         }
-        private void SubmitFunction(object obj)
+        private async void SubmitFunction(object obj)
         {
             try
             {
@@ -903,12 +903,16 @@ namespace DordaTia.CodeAssistant.ViewModels
                     return;
                 }
 
-                SubmitFeedBack();
+                if (!await SubmitFeedBack())
+                {
+                    UMessageBox.Show("提示：", "提交反馈出错！");
+                    return;
+                }
                 UMessageBox.Show("提示：", "提交成功，感谢您的反馈！");
                 ValidText = "";
-                // A new captcha is drawn after every submit so the same letters cannot be sent
-                // again. The entered text is cleared first so the old answer does not stay in the
-                // box.
+                // A new captcha is drawn after every accepted submit so the same letters cannot be
+                // sent again. The entered text is cleared first so the old answer does not stay in
+                // the box.
                 ChangeValidFunction(null);
             }
             catch
@@ -916,15 +920,15 @@ namespace DordaTia.CodeAssistant.ViewModels
                 UMessageBox.Show("提示：", "提交反馈出错！");
             }
         }
-        private async void SubmitFeedBack()
+        private async Task<bool> SubmitFeedBack()
         {
             try
             {
-                await fbService.AddFeedBackAsync(FeedBackData);
+                return (await fbService.AddFeedBackAsync(FeedBackData)).Status;
             }
             catch (Exception)
             {
-
+                return false;
             }
         }
 
