@@ -74,7 +74,8 @@ namespace DordaTia.CodeAssistant.Views
         }
 
         /// <summary>
-        /// Only the left Ctrl key zooms; a plain wheel turn falls through and scrolls as usual.
+        /// Only the left Ctrl key zooms, without scrolling; a plain wheel turn falls through and
+        /// scrolls as usual.
         /// </summary>
         private void rtb_ContentArea_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
@@ -91,6 +92,7 @@ namespace DordaTia.CodeAssistant.Views
                     if (rtb_ContentArea.FontSize <= 22)
                         rtb_ContentArea.FontSize += 1;
                 }
+                e.Handled = true;
                 return;
             }
 

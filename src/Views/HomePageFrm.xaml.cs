@@ -22,12 +22,13 @@ namespace DordaTia.CodeAssistant.Views
 
         /// <summary>
         /// Turns each preview wheel event into a bubbling wheel event raised on the same element,
-        /// so scrolling inside children still reaches the outer scroll viewer.
+        /// so scrolling inside children still reaches the outer scroll viewer, once per notch.
         /// </summary>
         public void UseTheScrollViewerScrolling(FrameworkElement fElement)
         {
             fElement.PreviewMouseWheel += (sender, e) =>
             {
+                e.Handled = true;
                 var eventArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                 eventArg.RoutedEvent = MouseWheelEvent;
                 eventArg.Source = sender;

@@ -78,7 +78,9 @@ namespace DordaTia.CodeAssistant.Views
         /// <param name="e"></param>
         private void rtb_ContentArea_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
-            // Only the left Ctrl key enables zoom; without it the wheel scrolls as usual.
+            // Only the left Ctrl key enables zoom, without scrolling; without it the wheel scrolls
+            // as usual.
+            e.Handled = Keyboard.IsKeyDown(Key.LeftCtrl);
             if (Keyboard.IsKeyDown(Key.LeftCtrl))
                 if (e.Delta < 0)//缩小
                 {
