@@ -43,7 +43,7 @@ namespace DordaTia.CodeAssistant.Common
                         DirectoryInfo Folder = new DirectoryInfo(dis[i]);
                         if (Folder.GetFiles("FPPA IDE.exe").Length > 0)
                         {
-                            if (double.TryParse(dis[i].Remove(0, vPath.Length + 1).Substring(0, 4), out _tmp))
+                            if (Folder.Name.Length >= 4 && double.TryParse(dis[i].Remove(0, vPath.Length + 1).Substring(0, 4), out _tmp))
                             {
                                 vVersion = dis[i].Remove(0, vPath.Length + 1);
                             }
@@ -66,7 +66,7 @@ namespace DordaTia.CodeAssistant.Common
                 foreach (FileInfo file in Folder.GetFiles())
                 {
                     string filepath = file.FullName;
-                    if (filepath.EndsWith(".PRJ"))
+                    if (filepath.EndsWith(".PRJ", StringComparison.OrdinalIgnoreCase))
                     {
                         if (File.Exists(filepath))
                         {

@@ -58,13 +58,13 @@ namespace DordaTia.CodeAssistant.Service
             Assembly offLineAssembly = Assembly.LoadFile(System.AppDomain.CurrentDomain.BaseDirectory
                               + "DordaTia.CodeAssistant.OffLine.dll");
             //获取文件资源
-            Stream ms = (Stream)new ResourceManager(offLineAssembly.GetName().Name + ".g", offLineAssembly).GetObject("asserts/productsitemsdatas.xml");
+            using Stream ms = (Stream)new ResourceManager(offLineAssembly.GetName().Name + ".g", offLineAssembly).GetObject("asserts/productsitemsdatas.xml");
             XmlDocument doc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true;//忽略文档里面的注释
-            // The reader is only closed after a successful parse; an exception in Load or in the
-            // loop leaves it and the resource stream open.
-            XmlReader reader = XmlReader.Create(ms, settings);
+            // The reader and the resource stream are closed when the method ends, also on an
+            // exception in Load or in the loop.
+            using XmlReader reader = XmlReader.Create(ms, settings);
             doc.Load(reader);//加载Xml文档
 
             //遍历XmlDocument
@@ -93,11 +93,11 @@ namespace DordaTia.CodeAssistant.Service
             Assembly offLineAssembly = Assembly.LoadFile(System.AppDomain.CurrentDomain.BaseDirectory
                               + "DordaTia.CodeAssistant.OffLine.dll");
             //获取文件资源
-            Stream ms = (Stream)new ResourceManager(offLineAssembly.GetName().Name + ".g", offLineAssembly).GetObject("asserts/productsitemsdatas.xml");
+            using Stream ms = (Stream)new ResourceManager(offLineAssembly.GetName().Name + ".g", offLineAssembly).GetObject("asserts/productsitemsdatas.xml");
             XmlDocument doc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true;//忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(ms, settings);
+            using XmlReader reader = XmlReader.Create(ms, settings);
             doc.Load(reader);//加载Xml文档
 
             //遍历XmlDocument

@@ -69,11 +69,11 @@ namespace DordaTia.CodeAssistant.Service
             var vResultList = new List<TouchTypeModelDto>();
             var assembly = Assembly.LoadFile(System.AppDomain.CurrentDomain.BaseDirectory + "DordaTia.CodeAssistant.Module.dll");
             var resManager = new ResourceManager(assembly.GetName().Name + ".g", assembly);
-            var stream = (Stream)resManager.GetObject(demoConfigPath);
+            using var stream = (Stream)resManager.GetObject(demoConfigPath);
             var doc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true;//忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(stream, settings);
+            using XmlReader reader = XmlReader.Create(stream, settings);
             doc.Load(reader);
             foreach (var node in doc.SelectSingleNode("Body").ChildNodes)
             {
@@ -102,11 +102,11 @@ namespace DordaTia.CodeAssistant.Service
             var vResultList = new List<TouchChipItemDto>();
             var assembly = Assembly.LoadFile(System.AppDomain.CurrentDomain.BaseDirectory + "DordaTia.CodeAssistant.Module.dll");
             var resManager = new ResourceManager(assembly.GetName().Name + ".g", assembly);
-            var stream = (Stream)resManager.GetObject(demoConfigPath);
+            using var stream = (Stream)resManager.GetObject(demoConfigPath);
             var doc = new XmlDocument();
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.IgnoreComments = true;//忽略文档里面的注释
-            XmlReader reader = XmlReader.Create(stream, settings);
+            using XmlReader reader = XmlReader.Create(stream, settings);
             doc.Load(reader);
             foreach (var node in doc.SelectSingleNode("Body").ChildNodes)
             {
