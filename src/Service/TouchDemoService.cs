@@ -127,10 +127,10 @@ namespace DordaTia.CodeAssistant.Service
                         {
                             vData.Defined = "#666666";
                         }
-                        foreach (XmlNode node2 in xc.ChildNodes)
+                        foreach (XmlNode pathNode in xc.ChildNodes)
                         {
-                            var xc2 = (XmlElement)node2;
-                            vData.LoadPath = node2.InnerText;
+                            var xc2 = (XmlElement)pathNode;
+                            vData.LoadPath = pathNode.InnerText;
                         }
                         vResultList.Add(vData);
                     }

@@ -193,7 +193,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 }
             }
         }
-        private void RunExe2(string exePath)
+        private void RunExeAndWait(string exePath)
         {
             ProcessStartInfo info = new ProcessStartInfo(exePath);
             info.CreateNoWindow = true;

@@ -19,7 +19,7 @@ namespace DordaTia.CodeAssistant.ViewModels
     {
         private readonly DevelopToolService service =
             new DevelopToolService(new HttpRestClient(), "DevelopTool");//DevelopTool服务对象
-        private readonly ToolSheetService dsService =
+        private readonly ToolSheetService toolSheetService =
             new ToolSheetService(new HttpRestClient(), "ToolSheet");
         private string toolTitle;
         private ObservableCollection<DevelopToolItemDto> toolItemList =
@@ -256,7 +256,7 @@ namespace DordaTia.CodeAssistant.ViewModels
         {
             try
             {
-                var res = await dsService.GetTypeToolSheetAsync(type);//获取请求结果
+                var res = await toolSheetService.GetTypeToolSheetAsync(type);//获取请求结果
                 if (res.Status)
                 {
                     ToolSheetItemDtos = res.Result;

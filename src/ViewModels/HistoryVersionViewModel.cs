@@ -16,7 +16,7 @@ namespace DordaTia.CodeAssistant.ViewModels
     class HistoryVersionViewModel : NotifyBase
     {
         private HistoryVersionService service = new HistoryVersionService(new HttpRestClient(), "HistoryVersion");
-        private RequestCountService service2 = new RequestCountService(new HttpRestClient(), "RequestCount");
+        private RequestCountService requestCountService = new RequestCountService(new HttpRestClient(), "RequestCount");
 
         private ObservableCollection<HistoryVersionItemDto> historyItems = new ObservableCollection<HistoryVersionItemDto>();
 
@@ -69,7 +69,7 @@ namespace DordaTia.CodeAssistant.ViewModels
         {
             try
             {
-                var responseResult = await service2.GetAllRequestCountAsync();
+                var responseResult = await requestCountService.GetAllRequestCountAsync();
 
                 if (responseResult.Status)
                 {

@@ -196,11 +196,11 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 GlobalHandler.SetLoadMask(true);
-                var result1 = await hpService.GetAllNewsAsync();
-                if (result1.Status)
+                var result = await hpService.GetAllNewsAsync();
+                if (result.Status)
                 {
                     HomeNewsItems.Clear();
-                    foreach (HomeNewsItemDto item in result1.Result)
+                    foreach (HomeNewsItemDto item in result.Result)
                     {
                         HomeNewsItems.Add(item);
                     }
@@ -233,17 +233,17 @@ namespace DordaTia.CodeAssistant.ViewModels
             {
                 GlobalHandler.SetLoadMask(true);
                 //离线状态下可能无法执行加载过程，这里使用异步Task.Run访问服务层
-                var result1 = await Task.Run(() => { return hpService.GetAllNewsOffline(); });
+                var news = await Task.Run(() => { return hpService.GetAllNewsOffline(); });
                 // This read starts only after the news read has finished; the two offline reads
                 // never overlap.
-                var result2 = await Task.Run(() => { return spService.GetAllProductsOffline(); });
+                var products = await Task.Run(() => { return spService.GetAllProductsOffline(); });
                 HomeNewsItems.Clear();
-                foreach (HomeNewsItemDto item in result1)
+                foreach (HomeNewsItemDto item in news)
                 {
                     HomeNewsItems.Add(item);
                 }
                 HomeProductsItems.Clear();
-                foreach (ProductsItemDto item in result2)
+                foreach (ProductsItemDto item in products)
                 {
                     HomeProductsItems.Add(item);
                 }
@@ -259,12 +259,12 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 GlobalHandler.SetLoadMask(true);
-                var result1 = await hpService.GetSingleNewsAsync(id);
-                if (result1.Status)
+                var result = await hpService.GetSingleNewsAsync(id);
+                if (result.Status)
                 {
                     // The item is replaced only on success; on failure SelectNewsItem keeps the
                     // previous news item.
-                    SelectNewsItem = result1.Result;
+                    SelectNewsItem = result.Result;
                     return;
                 }
                 GlobalHandler.SetNavChanged("LoadingMask");
@@ -280,7 +280,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 GlobalHandler.SetLoadMask(false);
             }
         }
-        private void GetSingleNewsModelsOffice(int id)
+        private void GetSingleNewsModelsOffline(int id)
         {
             var result = hpService.GetSingleNewsOffline(id);
             // A null from the offline lookup leaves SelectNewsItem unchanged and gives no
@@ -295,11 +295,11 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 GlobalHandler.SetLoadMask(true);
-                var result2 = await spService.GetAllProductsAsync();
-                if (result2.Status)
+                var result = await spService.GetAllProductsAsync();
+                if (result.Status)
                 {
                     HomeProductsItems.Clear();
-                    foreach (ProductsItemDto item in result2.Result)
+                    foreach (ProductsItemDto item in result.Result)
                     {
                         HomeProductsItems.Add(item);
                     }

@@ -28,7 +28,7 @@ namespace DordaTia.CodeAssistant.ViewModels
         #region Services
 
         private RequestCountService service = new RequestCountService(new HttpRestClient(), "RequestCount");
-        private VersionDataService service2 = new VersionDataService(new HttpRestClient(), "VersionData");
+        private VersionDataService versionDataService = new VersionDataService(new HttpRestClient(), "VersionData");
         #endregion
 
         public MainViewModel()
@@ -509,7 +509,7 @@ namespace DordaTia.CodeAssistant.ViewModels
         {
             try
             {
-                var d = await service2.GetVersionDataAsync("DordatiaAssistant");
+                var d = await versionDataService.GetVersionDataAsync("DordatiaAssistant");
                 if (d.Status)
                 {
                     Version v_Server = new Version(d.Result.LatestVersion);
@@ -659,22 +659,22 @@ namespace DordaTia.CodeAssistant.ViewModels
         {
             try
             {
-                UpgradeFrm DownLoadFrm = new UpgradeFrm();
-                DownLoadFrm.FileName = fileName;
-                DownLoadFrm.NewVersion = "V " + newVersion;
+                UpgradeFrm upgradeFrm = new UpgradeFrm();
+                upgradeFrm.FileName = fileName;
+                upgradeFrm.NewVersion = "V " + newVersion;
                 using (WebClient webClient = new WebClient())
                 {
                     webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler((s, e) =>
                     {
                         if (App.ObjZhSc)
                         {
-                            DownLoadFrm.Size ="正在下载中... " + FormatBytes(e.BytesReceived).PadLeft(10,' ') + " / " + FormatBytes(e.TotalBytesToReceive);
+                            upgradeFrm.Size ="正在下载中... " + FormatBytes(e.BytesReceived).PadLeft(10,' ') + " / " + FormatBytes(e.TotalBytesToReceive);
                         }
                         else
                         {
-                            DownLoadFrm.Size = "Downloading... " + FormatBytes(e.BytesReceived).PadLeft(10, ' ') + " / " + FormatBytes(e.TotalBytesToReceive);
+                            upgradeFrm.Size = "Downloading... " + FormatBytes(e.BytesReceived).PadLeft(10, ' ') + " / " + FormatBytes(e.TotalBytesToReceive);
                         }
-                        DownLoadFrm.ProgressValue = (int)e.ProgressPercentage;
+                        upgradeFrm.ProgressValue = (int)e.ProgressPercentage;
                     });
 
                     // 下载文件完成
@@ -686,11 +686,11 @@ namespace DordaTia.CodeAssistant.ViewModels
                             // 成功
                             if (App.ObjZhSc)
                             {
-                                DownLoadFrm.Size = "下载完成！";
+                                upgradeFrm.Size = "下载完成！";
                             }
                             else
                             {
-                                DownLoadFrm.Size = "The download is complete!";
+                                upgradeFrm.Size = "The download is complete!";
                             }
                             bool? result;
                             if (App.ObjZhSc)
@@ -744,33 +744,33 @@ namespace DordaTia.CodeAssistant.ViewModels
                             // 处理异常
                             if (App.ObjZhSc)
                             {
-                                DownLoadFrm.Size = "Download error !";
+                                upgradeFrm.Size = "Download error !";
                             }
                             else
                             {
-                                DownLoadFrm.Size = "Download error !";
+                                upgradeFrm.Size = "Download error !";
                             }
                         }
                     });
 
                     string filename = filePath + "\\" + fileName;
                     webClient.DownloadFileAsync(new Uri(url), filename);
-                    if (!DownLoadFrm.ShowDialog().Value)
+                    if (!upgradeFrm.ShowDialog().Value)
                     {
                         webClient.CancelAsync();
                     }
                 }
 
             }
-            catch (WebException e2)
+            catch (WebException ex)
             {
                 if (App.ObjZhSc)
                 {
-                    UMessageBox.Show("提示：", e2.Message);
+                    UMessageBox.Show("提示：", ex.Message);
                 }
                 else
                 {
-                    UMessageBox.Show("Message:", e2.Message);
+                    UMessageBox.Show("Message:", ex.Message);
                 }
             }
         }
@@ -828,15 +828,15 @@ namespace DordaTia.CodeAssistant.ViewModels
                 //创建下载文件夹
                 string fileName = Path.GetFileName(str);
                 String filePath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                DownLoadFrm DownLoadFrm = new DownLoadFrm();
-                DownLoadFrm.FileName = fileName;
+                DownLoadFrm downLoadFrm = new DownLoadFrm();
+                downLoadFrm.FileName = fileName;
                 using (WebClient webClient = new WebClient())
                 {
                     webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler((s, e) =>
                     {
                         //下载进度：
-                        DownLoadFrm.Size = $"{e.BytesReceived / 1024}K / {e.TotalBytesToReceive / 1024}K";
-                        DownLoadFrm.Progress = e.ProgressPercentage;
+                        downLoadFrm.Size = $"{e.BytesReceived / 1024}K / {e.TotalBytesToReceive / 1024}K";
+                        downLoadFrm.Progress = e.ProgressPercentage;
                     });
 
                     // 下载文件完成
@@ -848,11 +848,11 @@ namespace DordaTia.CodeAssistant.ViewModels
                             // 成功
                             if (App.ObjZhSc)
                             {
-                                DownLoadFrm.Size = "下载完成！";
+                                downLoadFrm.Size = "下载完成！";
                             }
                             else
                             {
-                                DownLoadFrm.Size = "The download is complete!";
+                                downLoadFrm.Size = "The download is complete!";
                             }
                             string newFileName = filePath + "\\" + fileName;
                             if (File.Exists(newFileName))
@@ -886,33 +886,33 @@ namespace DordaTia.CodeAssistant.ViewModels
                             // 处理异常
                             if (App.ObjZhSc)
                             {
-                                DownLoadFrm.Size = "出现错误！";
+                                downLoadFrm.Size = "出现错误！";
                             }
                             else
                             {
-                                DownLoadFrm.Size = "Error !";
+                                downLoadFrm.Size = "Error !";
                             }
                         }
                     });
 
                     string filename = filePath + "\\" + fileName;
                     webClient.DownloadFileAsync(new Uri(str), filename);
-                    if (!DownLoadFrm.ShowDialog().Value)
+                    if (!downLoadFrm.ShowDialog().Value)
                     {
                         webClient.CancelAsync();
                     }
                 }
 
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
                 if (App.ObjZhSc)
                 {
-                    UMessageBox.Show("提示：", e2.Message);
+                    UMessageBox.Show("提示：", ex.Message);
                 }
                 else
                 {
-                    UMessageBox.Show("Message:", e2.Message);
+                    UMessageBox.Show("Message:", ex.Message);
                 }
             }
         }

@@ -314,12 +314,12 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 GlobalHandler.SetLoadMask(true);
-                ApiResponse<List<TechTypeDto>> reslut = await service.GetAllTypeAsync();
+                ApiResponse<List<TechTypeDto>> result = await service.GetAllTypeAsync();
                 ApiResponse<List<TechItemDto>> hot = await service.GetHotViewAsync();
-                if (reslut.Status && hot.Status)
+                if (result.Status && hot.Status)
                 {
                     TechnicalTypeModels.Clear();
-                    foreach (var item in reslut.Result)
+                    foreach (var item in result.Result)
                     {
                         TechnicalTypeModels.Add(item);
                     }

@@ -33,38 +33,38 @@ namespace DordaTia.CodeAssistant.Views
             // 实例化右键菜单
             ContextMenu thisContextMenu = new ContextMenu();
 
-            MenuItem item1 = new MenuItem();
+            MenuItem copy = new MenuItem();
 
             // FindResource throws if the key is missing, which stops the control from being built.
-            item1.Header = (string)this.FindResource("mc_DemoCopy");
-            item1.Click += (object sender, RoutedEventArgs eventArgs) =>
+            copy.Header = (string)this.FindResource("mc_DemoCopy");
+            copy.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 // 复制事件
                 rtb_ContentArea.Copy();
             };
 
-            thisContextMenu.Items.Add(item1);
+            thisContextMenu.Items.Add(copy);
 
-            MenuItem item2 = new MenuItem();
+            MenuItem checkAll = new MenuItem();
 
-            item2.Header = (string)this.FindResource("mc_DemoCheckAll");
-            item2.Click += (object sender, RoutedEventArgs eventArgs) =>
+            checkAll.Header = (string)this.FindResource("mc_DemoCheckAll");
+            checkAll.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 //全选事件
                 rtb_ContentArea.SelectAll();
             };
 
-            thisContextMenu.Items.Add(item2);
+            thisContextMenu.Items.Add(checkAll);
 
-            MenuItem item3 = new MenuItem();
-            item3.Header = (string)this.FindResource("mc_DemoSearch");
-            item3.Click += (object sender, RoutedEventArgs eventArgs) =>
+            MenuItem search = new MenuItem();
+            search.Header = (string)this.FindResource("mc_DemoSearch");
+            search.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 //搜索事件
                 thisSearchPanel.Open();
             };
 
-            thisContextMenu.Items.Add(item3);
+            thisContextMenu.Items.Add(search);
             rtb_ContentArea.ContextMenu = thisContextMenu;
 
             // 实例化数据上下文ViewModel
