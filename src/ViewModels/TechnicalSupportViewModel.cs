@@ -292,9 +292,9 @@ namespace DordaTia.CodeAssistant.ViewModels
             SubmitCommand.DoExecute = new Action<object>(SubmitFunction);
             SubmitCommand.DoCanExecute = new Func<object, bool>((o) => true);
 
-            // The categories and hot list are only loaded when App.ObjMode is 0. In any other mode
-            // the lists start empty.
-            if (App.ObjMode == 0)
+            // The categories and hot list are only loaded in NetMode.OnLine. Offline the lists
+            // start empty.
+            if (App.ObjMode == NetMode.OnLine)
             {
                 GetAllTypeModels();
             }
