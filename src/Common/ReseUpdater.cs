@@ -24,7 +24,7 @@ namespace DordaTia.CodeAssistant.Common
                 bool result = false;
                 foreach (XmlNode node in root)
                 {
-                    if (node.Name == "popupway" && node.InnerText.ToString().ToLower() == "true")
+                    if (node.Name == "popupway" && node.InnerText.ToLower() == "true")
                     {
                         result = true;
                     }
@@ -50,7 +50,7 @@ namespace DordaTia.CodeAssistant.Common
                 bool result = false;
                 foreach (XmlNode node in root)
                 {
-                    if (node.Name == "popupforce" && node.InnerText.ToString().ToLower() == "true")
+                    if (node.Name == "popupforce" && node.InnerText.ToLower() == "true")
                     {
                         result = true;
                     }

@@ -111,7 +111,7 @@ namespace DordaTia.CodeAssistant.Service
             foreach (var node in doc.SelectSingleNode("Body").ChildNodes)
             {
                 var xe = (XmlElement)node;
-                if (xe.GetAttribute("Name").ToString() == chip)
+                if (xe.GetAttribute("Name") == chip)
                 {
                     foreach (var child in xe.ChildNodes)
                     {

@@ -241,7 +241,7 @@ namespace DordaTia.CodeAssistant.ViewModels
         }
         private void SetNewsChangedFunc(string view, int id)
         {
-            ConstructorInfo constructorInfo = Type.GetType("DordaTia.CodeAssistant.Views." + view.ToString())
+            ConstructorInfo constructorInfo = Type.GetType("DordaTia.CodeAssistant.Views." + view)
                 .GetConstructor(new Type[] { typeof(int) });
             MainContent = (FrameworkElement)constructorInfo.Invoke(new object[] { id });
         }
@@ -674,7 +674,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                         {
                             upgradeFrm.Size = "Downloading... " + FormatBytes(e.BytesReceived).PadLeft(10, ' ') + " / " + FormatBytes(e.TotalBytesToReceive);
                         }
-                        upgradeFrm.ProgressValue = (int)e.ProgressPercentage;
+                        upgradeFrm.ProgressValue = e.ProgressPercentage;
                     });
 
                     // 下载文件完成

@@ -43,7 +43,7 @@ namespace DordaTia.CodeAssistant.Views
             // for the current language; FindResource throws if a key is missing.
             var cm = new ContextMenu();
             var copy = new MenuItem();
-            copy.Header = (string)this.FindResource("mc_DemoCopy");
+            copy.Header = this.FindResource("mc_DemoCopy");
             copy.Click += (sender, eventArgs) =>
             {
                 rtb_ContentArea.Copy();
@@ -51,7 +51,7 @@ namespace DordaTia.CodeAssistant.Views
             cm.Items.Add(copy);
 
             var checkAll = new MenuItem();
-            checkAll.Header = (string)this.FindResource("mc_DemoCheckAll");
+            checkAll.Header = this.FindResource("mc_DemoCheckAll");
             checkAll.Click += (sender, eventArgs) =>
             {
                 rtb_ContentArea.SelectAll();
@@ -59,7 +59,7 @@ namespace DordaTia.CodeAssistant.Views
             cm.Items.Add(checkAll);
 
             var search = new MenuItem();
-            search.Header = (string)this.FindResource("mc_DemoSearch");
+            search.Header = this.FindResource("mc_DemoSearch");
             search.Click += (sender, eventArgs) =>
             {
                 // Uses the panel returned by Install, so the menu opens the same search box that

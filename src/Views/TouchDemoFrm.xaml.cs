@@ -36,7 +36,7 @@ namespace DordaTia.CodeAssistant.Views
             MenuItem copy = new MenuItem();
 
             // FindResource throws if the key is missing, which stops the control from being built.
-            copy.Header = (string)this.FindResource("mc_DemoCopy");
+            copy.Header = this.FindResource("mc_DemoCopy");
             copy.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 // 复制事件
@@ -47,7 +47,7 @@ namespace DordaTia.CodeAssistant.Views
 
             MenuItem checkAll = new MenuItem();
 
-            checkAll.Header = (string)this.FindResource("mc_DemoCheckAll");
+            checkAll.Header = this.FindResource("mc_DemoCheckAll");
             checkAll.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 //全选事件
@@ -57,7 +57,7 @@ namespace DordaTia.CodeAssistant.Views
             thisContextMenu.Items.Add(checkAll);
 
             MenuItem search = new MenuItem();
-            search.Header = (string)this.FindResource("mc_DemoSearch");
+            search.Header = this.FindResource("mc_DemoSearch");
             search.Click += (object sender, RoutedEventArgs eventArgs) =>
             {
                 //搜索事件
