@@ -31,7 +31,7 @@ namespace DordaTia.CodeAssistant.Common
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace DordaTia.CodeAssistant.Common
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
@@ -83,7 +83,7 @@ namespace DordaTia.CodeAssistant.Common
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }
@@ -109,7 +109,7 @@ namespace DordaTia.CodeAssistant.Common
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return null;
             }

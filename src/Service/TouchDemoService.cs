@@ -129,7 +129,6 @@ namespace DordaTia.CodeAssistant.Service
                         }
                         foreach (XmlNode pathNode in xc.ChildNodes)
                         {
-                            var xc2 = (XmlElement)pathNode;
                             vData.LoadPath = pathNode.InnerText;
                         }
                         vResultList.Add(vData);

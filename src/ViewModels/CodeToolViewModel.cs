@@ -90,7 +90,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged("LoadingMask");
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 GlobalHandler.SetNavChanged("LoadingMask");
             }
@@ -151,7 +151,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 }
                 #endregion
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if(App.ObjZhSc)
                 {
@@ -202,7 +202,6 @@ namespace DordaTia.CodeAssistant.ViewModels
 
         public void DownLoadFileMethod(string downFileUrl, string savePath)
         {
-            string str = string.Empty;
             try
             {
                 WebClient wc = new WebClient();

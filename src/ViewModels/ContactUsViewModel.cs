@@ -69,7 +69,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged("LoadingMask");
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 GlobalHandler.SetNavChanged("LoadingMask");
             }

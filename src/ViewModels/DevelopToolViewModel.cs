@@ -216,7 +216,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged("LoadingMask");
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 GlobalHandler.SetNavChanged("LoadingMask");
             }

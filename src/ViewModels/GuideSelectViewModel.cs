@@ -153,7 +153,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged.Invoke("LoadingMask");
                 }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 GlobalHandler.SetNavChanged.Invoke("LoadingMask");
             }
@@ -216,7 +216,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged.Invoke("LoadingMask");
                 }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 GlobalHandler.SetNavChanged.Invoke("LoadingMask");
             }

@@ -81,7 +81,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
             }
         }
@@ -111,7 +111,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     GlobalHandler.SetNavChanged.Invoke("LoadingMask");
                 }
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 GlobalHandler.SetNavChanged.Invoke("LoadingMask");
             }

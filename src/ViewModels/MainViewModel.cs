@@ -499,7 +499,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                     IsNet = "#BEBEBE";
                 }
             }
-            catch (Exception EE)
+            catch (Exception)
             {
 
             }
