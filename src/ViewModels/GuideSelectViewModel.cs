@@ -88,20 +88,20 @@ namespace DordaTia.CodeAssistant.ViewModels
         public GuideSelectViewModel()
         {
             SeriesSelectCommand = new CommandBase();
-            SeriesSelectCommand.DoExecute = new Action<object>(SeriesSelectFunction);
-            SeriesSelectCommand.DoCanExecute = new Func<object, Boolean>((o) => { return true; });
+            SeriesSelectCommand.DoExecute = SeriesSelectFunction;
+            SeriesSelectCommand.DoCanExecute = o => true;
 
             SearchModelCommand = new CommandBase();
-            SearchModelCommand.DoExecute = new Action<object>(SearchModelFunction);
-            SearchModelCommand.DoCanExecute = new Func<object, Boolean>((o) => { return true; });
+            SearchModelCommand.DoExecute = SearchModelFunction;
+            SearchModelCommand.DoCanExecute = o => true;
 
             ClearSearchCommand = new CommandBase();
-            ClearSearchCommand.DoExecute = new Action<object>(ClearSearchFunction);
-            ClearSearchCommand.DoCanExecute = new Func<object, Boolean>((o) => { return true; });
+            ClearSearchCommand.DoExecute = ClearSearchFunction;
+            ClearSearchCommand.DoCanExecute = o => true;
 
             DataSheetCommand = new CommandBase();
-            DataSheetCommand.DoExecute = new Action<object>(DataSheetFunction);
-            DataSheetCommand.DoCanExecute = new Func<object, Boolean>((o) => { return true; });
+            DataSheetCommand.DoExecute = DataSheetFunction;
+            DataSheetCommand.DoCanExecute = o => true;
 
 
             // The order of this list matters: the command handlers map an index to a series, so

@@ -33,26 +33,26 @@ namespace DordaTia.CodeAssistant.ViewModels
         public HomePageViewModel()
         {
             SelectImageCommand = new CommandBase();
-            SelectImageCommand.DoExecute = new Action<object>(SelectImageFunction);
+            SelectImageCommand.DoExecute = SelectImageFunction;
             SelectImageCommand.DoCanExecute = o => true;
 
             SelectNewsCommand = new CommandBase();
-            SelectNewsCommand.DoExecute = new Action<object>(SelectNewsFunction);
+            SelectNewsCommand.DoExecute = SelectNewsFunction;
             SelectNewsCommand.DoCanExecute = o => true;
 
             SelectProductsCommand = new CommandBase();
-            SelectProductsCommand.DoExecute = new Action<object>(SelectProductsFunction);
+            SelectProductsCommand.DoExecute = SelectProductsFunction;
             SelectProductsCommand.DoCanExecute = o => true;
 
             ClickLinkCommand = new CommandBase();
-            ClickLinkCommand.DoExecute = new Action<object>(ClickLinkFunction);
+            ClickLinkCommand.DoExecute = ClickLinkFunction;
             ClickLinkCommand.DoCanExecute = o => true;
 
             ImageList = new List<string>();
             ImageList.Add("pack://application:,,,/DordaTia.CodeAssistant.Resource;component/HomePage/Img001.jpg");
             ImageList.Add("pack://application:,,,/DordaTia.CodeAssistant.Resource;component/HomePage/Img002.jpg");
 
-            dispatcherTimer.Tick += new EventHandler(DispatcherTimer_Tick);
+            dispatcherTimer.Tick += DispatcherTimer_Tick;
             dispatcherTimer.Start();
             #region [ Home Web Link Items ]
             //添加快捷跳转链接

@@ -664,7 +664,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                 upgradeFrm.NewVersion = "V " + newVersion;
                 using (WebClient webClient = new WebClient())
                 {
-                    webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler((s, e) =>
+                    webClient.DownloadProgressChanged += (s, e) =>
                     {
                         if (App.ObjZhSc)
                         {
@@ -675,10 +675,10 @@ namespace DordaTia.CodeAssistant.ViewModels
                             upgradeFrm.Size = "Downloading... " + FormatBytes(e.BytesReceived).PadLeft(10, ' ') + " / " + FormatBytes(e.TotalBytesToReceive);
                         }
                         upgradeFrm.ProgressValue = e.ProgressPercentage;
-                    });
+                    };
 
                     // 下载文件完成
-                    webClient.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
+                    webClient.DownloadFileCompleted += (s, e) =>
                     {
                         // 判断是否有错误
                         if (e.Error == null)
@@ -751,7 +751,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 upgradeFrm.Size = "Download error !";
                             }
                         }
-                    });
+                    };
 
                     string filename = filePath + "\\" + fileName;
                     webClient.DownloadFileAsync(new Uri(url), filename);
@@ -832,15 +832,15 @@ namespace DordaTia.CodeAssistant.ViewModels
                 downLoadFrm.FileName = fileName;
                 using (WebClient webClient = new WebClient())
                 {
-                    webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler((s, e) =>
+                    webClient.DownloadProgressChanged += (s, e) =>
                     {
                         //下载进度：
                         downLoadFrm.Size = $"{e.BytesReceived / 1024}K / {e.TotalBytesToReceive / 1024}K";
                         downLoadFrm.Progress = e.ProgressPercentage;
-                    });
+                    };
 
                     // 下载文件完成
-                    webClient.DownloadFileCompleted += new AsyncCompletedEventHandler((s, e) =>
+                    webClient.DownloadFileCompleted += (s, e) =>
                     {
                         // 判断是否有错误
                         if (e.Error == null)
@@ -893,7 +893,7 @@ namespace DordaTia.CodeAssistant.ViewModels
                                 downLoadFrm.Size = "Error !";
                             }
                         }
-                    });
+                    };
 
                     string filename = filePath + "\\" + fileName;
                     webClient.DownloadFileAsync(new Uri(str), filename);

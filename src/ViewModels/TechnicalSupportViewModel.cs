@@ -233,64 +233,64 @@ namespace DordaTia.CodeAssistant.ViewModels
         public TechnicalSupportViewModel()
         {
             SelectModelCommand = new CommandBase();
-            SelectModelCommand.DoExecute = new Action<object>(SelectModelFunction);
-            SelectModelCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SelectModelCommand.DoExecute = SelectModelFunction;
+            SelectModelCommand.DoCanExecute = o => true;
 
             SearchTextCommand = new CommandBase();
-            SearchTextCommand.DoExecute = new Action<object>(SearchTextFunction);
-            SearchTextCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SearchTextCommand.DoExecute = SearchTextFunction;
+            SearchTextCommand.DoCanExecute = o => true;
 
             TextChangedCommand = new CommandBase();
-            TextChangedCommand.DoExecute = new Action<object>(TextChangedFunction);
-            TextChangedCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            TextChangedCommand.DoExecute = TextChangedFunction;
+            TextChangedCommand.DoCanExecute = o => true;
 
             SelectSectionCommand = new CommandBase();
-            SelectSectionCommand.DoExecute = new Action<object>(SelectSectionFunction);
-            SelectSectionCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SelectSectionCommand.DoExecute = SelectSectionFunction;
+            SelectSectionCommand.DoCanExecute = o => true;
 
             SelectRefreshCommand = new CommandBase();
-            SelectRefreshCommand.DoExecute = new Action<object>(SelectRefreshFunction);
-            SelectRefreshCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SelectRefreshCommand.DoExecute = SelectRefreshFunction;
+            SelectRefreshCommand.DoCanExecute = o => true;
 
             SelectHotSectinCommand = new CommandBase();
-            SelectHotSectinCommand.DoExecute = new Action<object>(SelectHotSectinFunction);
-            SelectHotSectinCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SelectHotSectinCommand.DoExecute = SelectHotSectinFunction;
+            SelectHotSectinCommand.DoCanExecute = o => true;
 
             SelectNewSectinCommand = new CommandBase();
-            SelectNewSectinCommand.DoExecute = new Action<object>(SelectNewSectinFunction);
-            SelectNewSectinCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SelectNewSectinCommand.DoExecute = SelectNewSectinFunction;
+            SelectNewSectinCommand.DoCanExecute = o => true;
 
             BackTypeCommand = new CommandBase();
-            BackTypeCommand.DoExecute = new Action<object>(BackTypeFunction);
-            BackTypeCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            BackTypeCommand.DoExecute = BackTypeFunction;
+            BackTypeCommand.DoCanExecute = o => true;
 
             BackSectionCommand = new CommandBase();
-            BackSectionCommand.DoExecute = new Action<object>(BackSectionFunction);
-            BackSectionCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            BackSectionCommand.DoExecute = BackSectionFunction;
+            BackSectionCommand.DoCanExecute = o => true;
 
             SortModeCommand = new CommandBase();
-            SortModeCommand.DoExecute = new Action<object>(SortModeFunction);
-            SortModeCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SortModeCommand.DoExecute = SortModeFunction;
+            SortModeCommand.DoCanExecute = o => true;
 
             QueryRecordCommand = new CommandBase();
-            QueryRecordCommand.DoExecute = new Action<object>(QueryRecordFunction);
-            QueryRecordCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            QueryRecordCommand.DoExecute = QueryRecordFunction;
+            QueryRecordCommand.DoCanExecute = o => true;
 
             FeedBackCommand = new CommandBase();
-            FeedBackCommand.DoExecute = new Action<object>(FeedBackFunction);
-            FeedBackCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            FeedBackCommand.DoExecute = FeedBackFunction;
+            FeedBackCommand.DoCanExecute = o => true;
 
             NewSolveCommand = new CommandBase();
-            NewSolveCommand.DoExecute = new Action<object>(NewSolveFunction);
-            NewSolveCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            NewSolveCommand.DoExecute = NewSolveFunction;
+            NewSolveCommand.DoCanExecute = o => true;
 
             ChangeValidCommand = new CommandBase();
-            ChangeValidCommand.DoExecute = new Action<object>(ChangeValidFunction);
-            ChangeValidCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            ChangeValidCommand.DoExecute = ChangeValidFunction;
+            ChangeValidCommand.DoCanExecute = o => true;
 
             SubmitCommand = new CommandBase();
-            SubmitCommand.DoExecute = new Action<object>(SubmitFunction);
-            SubmitCommand.DoCanExecute = new Func<object, bool>((o) => true);
+            SubmitCommand.DoExecute = SubmitFunction;
+            SubmitCommand.DoCanExecute = o => true;
 
             // The categories and hot list are only loaded in NetMode.OnLine. Offline the lists
             // start empty.
