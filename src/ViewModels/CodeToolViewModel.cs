@@ -205,11 +205,11 @@ namespace DordaTia.CodeAssistant.ViewModels
             try
             {
                 WebClient wc = new WebClient();
-                wc.DownloadFileCompleted += (t, s) =>
+                wc.DownloadFileCompleted += (sender, e) =>
                 {
                     // Runs when the download finishes and, unless it failed or was cancelled,
                     // launches the program from the Tools folder using the current SelectTool.
-                    if (s.Error == null && !s.Cancelled)
+                    if (e.Error == null && !e.Cancelled)
                         RunExe(AppDomain.CurrentDomain.BaseDirectory + "Tools\\" + SelectTool.Program, SelectTool.Window);
                 };
                 wc.DownloadFileAsync(new Uri(downFileUrl), savePath);

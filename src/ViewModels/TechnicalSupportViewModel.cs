@@ -421,10 +421,10 @@ namespace DordaTia.CodeAssistant.ViewModels
                     // Otherwise they keep the Index the server sent.
                     if (SortCount)
                     {
-                        List<TechItemDto> revalue = TechnicalSectionModels.OrderByDescending((TechItemDto item) => item.Count).ToList();
+                        List<TechItemDto> sorted = TechnicalSectionModels.OrderByDescending((TechItemDto item) => item.Count).ToList();
                         TechnicalSectionModels.Clear();
                         int index = 1;
-                        foreach (var item in revalue)
+                        foreach (var item in sorted)
                         {
                             item.Index = index;
                             TechnicalSectionModels.Add(item);
@@ -500,9 +500,9 @@ namespace DordaTia.CodeAssistant.ViewModels
                     }
                     // The items are reordered by the Index values as returned, without renumbering
                     // them.
-                    List<TechItemDto> revalue = TechnicalSectionModels.OrderBy((TechItemDto item) => item.Index).ToList();
+                    List<TechItemDto> sorted = TechnicalSectionModels.OrderBy((TechItemDto item) => item.Index).ToList();
                     TechnicalSectionModels.Clear();
-                    foreach (TechItemDto item in revalue)
+                    foreach (TechItemDto item in sorted)
                     {
                         TechnicalSectionModels.Add(item);
                     }
@@ -786,10 +786,10 @@ namespace DordaTia.CodeAssistant.ViewModels
                 iniFiles.UserIniWriteValue("QueryMode", "SortByHot", "True");
                 // Popularity order is by descending Count, with Index renumbered from 1 so it
                 // stays 1-based for SelectSectionFunction.
-                List<TechItemDto> revalue = TechnicalSectionModels.OrderByDescending((TechItemDto item) => item.Count).ToList();
+                List<TechItemDto> sorted = TechnicalSectionModels.OrderByDescending((TechItemDto item) => item.Count).ToList();
                 TechnicalSectionModels.Clear();
                 int index = 1;
-                foreach (var item in revalue)
+                foreach (var item in sorted)
                 {
                     item.Index = index;
                     TechnicalSectionModels.Add(item);
@@ -800,10 +800,10 @@ namespace DordaTia.CodeAssistant.ViewModels
             {
                 iniFiles.UserIniWriteValue("QueryMode", "SortByHot", "False");
                 // The other order is ascending Id, also renumbered from 1.
-                List<TechItemDto> revalue = TechnicalSectionModels.OrderBy((TechItemDto item) => item.Id).ToList();
+                List<TechItemDto> sorted = TechnicalSectionModels.OrderBy((TechItemDto item) => item.Id).ToList();
                 TechnicalSectionModels.Clear();
                 int index = 1;
-                foreach (var item in revalue)
+                foreach (var item in sorted)
                 {
                     item.Index = index;
                     TechnicalSectionModels.Add(item);
